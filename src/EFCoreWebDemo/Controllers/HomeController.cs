@@ -1,0 +1,38 @@
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.ViewFeatures;
+using Microsoft.FSharp.Core;
+using System;
+
+namespace EFCoreWebDemo.Controllers
+{
+    /// <summary>
+    /// A controller with methods serving a number of static pages
+    /// </summary>
+    [Serializable]
+    [CompilationMapping(SourceConstructFlags.ObjectType)]
+    public class HomeController : Controller
+    {
+        /// <summary>
+        /// A page showing the "About" content
+        /// </summary>
+        public ViewResult About()
+        {
+            // The view reads this entry under the "Message" key, so the key must match the one the
+            // view uses.
+            ViewDataDictionary item = base.ViewData;
+            item["Message"] = "Your application description page.";
+            return View();
+        }
+
+        /// <summary>
+        /// A page showing the contact details for the site
+        /// </summary>
+        public ViewResult Contact()
+        {
+            // Same "Message" key as About, so both pages can share the same view markup for it.
+            ViewDataDictionary item = base.ViewData;
+            item["Message"] = "Your contact page.";
+            return View();
+        }
+    }
+}
