@@ -12,6 +12,19 @@ namespace EFCoreWebDemo
     public static partial class Program
     {
         /// <summary>
+        /// Code returned to the runtime once the host has stopped
+        /// </summary>
+        internal static int exitCode = 0;
+
+        /// <summary>
+        /// Builds the web host with the default settings and the Startup class
+        /// </summary>
+        public static IWebHostBuilder CreateWebHostBuilder(string[] args)
+        {
+            return WebHostBuilderExtensions.UseStartup<Startup>(WebHost.CreateDefaultBuilder(args));
+        }
+
+        /// <summary>
         /// First function to execute in the application
         /// </summary>
         [EntryPoint]

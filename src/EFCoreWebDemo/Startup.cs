@@ -21,6 +21,15 @@ namespace EFCoreWebDemo
         internal int initState;
 
         /// <summary>
+        /// Keeps the configuration that the host hands in and marks the class as initialised
+        /// </summary>
+        public Startup(IConfiguration configuration)
+        {
+            this.configuration = configuration;
+            this.initState = 1;
+        }
+
+        /// <summary>
         /// This method gets called by the runtime. Use this method to add services to the container
         /// </summary>
         public void ConfigureServices(IServiceCollection services)
@@ -31,7 +40,7 @@ namespace EFCoreWebDemo
             {
                 LanguagePrimitives.IntrinsicFunctions.FailInit();
             }
-            services.AddMvc().SetCompatibilityVersion(CompatibilityVersion.Version_2_1);
+            services.AddMvc(new Action<MvcOptions>(new Helpers.RouteConfig.DisableEndpointRouting().Invoke)).SetCompatibilityVersion(CompatibilityVersion.Version_2_1);
         }
 
         /// <summary>

@@ -49,6 +49,29 @@ namespace Helpers
                 IRouteBuilder result = routes.MapRoute("default", "{controller=Home}/{action=Index}/{id?}");
             }
         }
+
+        /// <summary>
+        /// Turns endpoint routing off, so that MVC takes the route mapper above
+        /// </summary>
+        [Serializable]
+        [CompilationMapping(SourceConstructFlags.Closure)]
+        internal sealed class DisableEndpointRouting
+        {
+            /// <summary>
+            /// Takes nothing: the closure captures no values
+            /// </summary>
+            public DisableEndpointRouting()
+            {
+            }
+
+            /// <summary>
+            /// Sets the option on the MVC options that AddMvc builds
+            /// </summary>
+            internal void Invoke(MvcOptions options)
+            {
+                options.EnableEndpointRouting = false;
+            }
+        }
     }
 
     /// <summary>
@@ -132,6 +155,15 @@ namespace Helpers
             public AuthorController @this;
             public FSharpAsyncBuilder builder;
 
+            /// <summary>
+            /// Captures the values that the step uses when it is invoked
+            /// </summary>
+            internal RedirectToIndexAsync(AuthorController @this, FSharpAsyncBuilder builder)
+            {
+                this.@this = @this;
+                this.builder = builder;
+            }
+
             public override FSharpAsync<RedirectToActionResult> Invoke(Unit unit)
             {
                 // This runs only after the save step has finished, so the redirect never comes
@@ -149,6 +181,16 @@ namespace Helpers
             public AuthorController @this;
             public Author author;
             public FSharpAsyncBuilder builder;
+
+            /// <summary>
+            /// Captures the values that the step uses when it is invoked
+            /// </summary>
+            internal SaveAuthorAsync(AuthorController @this, Author author, FSharpAsyncBuilder builder)
+            {
+                this.@this = @this;
+                this.author = author;
+                this.builder = builder;
+            }
 
             public override FSharpAsync<RedirectToActionResult> Invoke(EFCoreWebDemoContext context)
             {
@@ -171,6 +213,16 @@ namespace Helpers
             public AuthorController @this;
             public Author author;
             public FSharpAsyncBuilder builder;
+
+            /// <summary>
+            /// Captures the values that the step uses when it is invoked
+            /// </summary>
+            internal CreateAuthorWorkflow(AuthorController @this, Author author, FSharpAsyncBuilder builder)
+            {
+                this.@this = @this;
+                this.author = author;
+                this.builder = builder;
+            }
 
             public override FSharpAsync<RedirectToActionResult> Invoke(Unit unit)
             {

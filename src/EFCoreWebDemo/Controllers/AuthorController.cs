@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using System;
@@ -15,6 +16,19 @@ namespace EFCoreWebDemo.Controllers
     [CompilationMapping(SourceConstructFlags.ObjectType)]
     public class AuthorController : Controller
     {
+        /// <summary>
+        /// List the saved authors as drop-down items beside the web form that creates one
+        /// </summary>
+        public ViewResult Index()
+        {
+            // The list is built before the context is disposed.
+            using (EFCoreWebDemoContext context = new EFCoreWebDemoContext())
+            {
+                FSharpList<SelectListItem> items = SeqModule.ToList<SelectListItem>(SeqModule.Map<Author, SelectListItem>(new SelectItemClosures.AuthorToSelectItem(), context.Authors));
+                return View(items);
+            }
+        }
+
         /// <summary>
         /// Create a new author based on the web form
         /// </summary>

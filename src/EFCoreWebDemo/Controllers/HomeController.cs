@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using Microsoft.FSharp.Core;
 using System;
+using System.Diagnostics;
 
 namespace EFCoreWebDemo.Controllers
 {
@@ -12,6 +13,14 @@ namespace EFCoreWebDemo.Controllers
     [CompilationMapping(SourceConstructFlags.ObjectType)]
     public class HomeController : Controller
     {
+        /// <summary>
+        /// The start page, linking to the other pages
+        /// </summary>
+        public ViewResult Index()
+        {
+            return View();
+        }
+
         /// <summary>
         /// A page showing the "About" content
         /// </summary>
@@ -33,6 +42,18 @@ namespace EFCoreWebDemo.Controllers
             ViewDataDictionary item = base.ViewData;
             item["Message"] = "Your contact page.";
             return View();
+        }
+
+        /// <summary>
+        /// The page shown when a request fails, with the ID of that request
+        /// </summary>
+        public ViewResult Error()
+        {
+            ErrorViewModel model = new ErrorViewModel();
+            Activity current = Activity.Current;
+            model.RequestId = (current != null) ? current.Id : base.HttpContext.TraceIdentifier;
+            model.ShowRequestId = !string.IsNullOrEmpty(model.RequestId);
+            return View(model);
         }
     }
 }
