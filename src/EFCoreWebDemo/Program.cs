@@ -31,9 +31,9 @@ namespace EFCoreWebDemo
         public static int Main(string[] args)
         {
             // initState is reset to 0 before the host starts; the assignment also runs the
-            // ExitCodeHolder static constructor.
-            ExitCodeHolder.initState = 0;
-            _ = ExitCodeHolder.initState;
+            // ProgramStartupState static constructor.
+            ProgramStartupState.initState = 0;
+            _ = ProgramStartupState.initState;
             WebHostExtensions.Run(CreateWebHostBuilder(args).Build());
             // Run blocks until the host shuts down, so exitCode is only returned after the server
             // stops.

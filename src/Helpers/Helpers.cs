@@ -14,11 +14,11 @@ namespace Helpers
     /// <summary>
     /// Holds the start-up state of the program module
     /// </summary>
-    internal static class ExitCodeHolder
+    internal static class ProgramStartupState
     {
         internal static int initState;
 
-        static ExitCodeHolder()
+        static ProgramStartupState()
         {
             // Reading Program.exitCode here makes Program's static state initialise before
             // initState is used. The local itself is never used.
