@@ -216,8 +216,8 @@ namespace EFCoreWebDemo
             // The connection string is fixed here, so every context, including the one opened per
             // author create, goes to the same LocalDB database whatever the configuration says.
             // MultipleActiveResultSets lets more than one query stay open on a connection. The
-            // returned builder is not used; the call changes optionsBuilder itself.
-            DbContextOptionsBuilder item = SqlServerDbContextOptionsExtensions.UseSqlServer(optionsBuilder, "Data Source=(localdb)\\Test;Database=FSMVCDB;Trusted_Connection=True;MultipleActiveResultSets=true", null);
+            // call changes optionsBuilder itself.
+            SqlServerDbContextOptionsExtensions.UseSqlServer(optionsBuilder, "Data Source=(localdb)\\Test;Database=FSMVCDB;Trusted_Connection=True;MultipleActiveResultSets=true", null);
         }
     }
 }

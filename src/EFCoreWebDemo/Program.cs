@@ -33,7 +33,6 @@ namespace EFCoreWebDemo
             // initState is reset to 0 before the host starts; the assignment also runs the
             // ProgramStartupState static constructor.
             ProgramStartupState.initState = 0;
-            _ = ProgramStartupState.initState;
             WebHostExtensions.Run(CreateWebHostBuilder(args).Build());
             // Run blocks until the host shuts down, so exitCode is only returned after the server
             // stops.

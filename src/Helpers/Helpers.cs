@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Rendering;
@@ -21,8 +20,8 @@ namespace Helpers
         static ProgramStartupState()
         {
             // Reading Program.exitCode here makes Program's static state initialise before
-            // initState is used. The local itself is never used.
-            int exitCode = EFCoreWebDemo.Program.exitCode;
+            // initState is used. The value itself is not used.
+            _ = EFCoreWebDemo.Program.exitCode;
         }
     }
 
@@ -46,7 +45,7 @@ namespace Helpers
             {
                 // With these defaults, "/" goes to Home/Index, "/Author" to Author/Index, and id
                 // is optional, as in "/Author/Edit/3".
-                IRouteBuilder result = routes.MapRoute("default", "{controller=Home}/{action=Index}/{id?}");
+                routes.MapRoute("default", "{controller=Home}/{action=Index}/{id?}");
             }
         }
 
@@ -196,11 +195,10 @@ namespace Helpers
             {
                 // Add only tracks the author as new; nothing is written until SaveChangesAsync
                 // completes.
-                context.Add((object)author);
-                CancellationToken cancellationToken = default(CancellationToken);
+                context.Add(author);
                 // The count of rows saved is dropped; if the save throws, the workflow fails and
                 // no redirect is returned.
-                return builder.Bind<Unit, RedirectToActionResult>(FSharpAsync.Ignore<int>(FSharpAsync.AwaitTask<int>(context.SaveChangesAsync(cancellationToken))), new RedirectToIndexAsync(this.@this, builder));
+                return builder.Bind<Unit, RedirectToActionResult>(FSharpAsync.Ignore<int>(FSharpAsync.AwaitTask<int>(context.SaveChangesAsync())), new RedirectToIndexAsync(this.@this, builder));
             }
         }
 

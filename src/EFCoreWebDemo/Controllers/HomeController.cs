@@ -1,5 +1,4 @@
 using Microsoft.AspNetCore.Mvc;
-using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using Microsoft.FSharp.Core;
 using System;
 using System.Diagnostics;
@@ -28,8 +27,7 @@ namespace EFCoreWebDemo.Controllers
         {
             // The view reads this entry under the "Message" key, so the key must match the one the
             // view uses.
-            ViewDataDictionary item = base.ViewData;
-            item["Message"] = "Your application description page.";
+            base.ViewData["Message"] = "Your application description page.";
             return View();
         }
 
@@ -39,8 +37,7 @@ namespace EFCoreWebDemo.Controllers
         public ViewResult Contact()
         {
             // Same "Message" key as About, so both pages can share the same view markup for it.
-            ViewDataDictionary item = base.ViewData;
-            item["Message"] = "Your contact page.";
+            base.ViewData["Message"] = "Your contact page.";
             return View();
         }
 
