@@ -9,7 +9,7 @@ namespace EFCoreWebDemo
     /// The main program chunk used by the runtime to launch the .Net Core
     /// </summary>
     [CompilationMapping(SourceConstructFlags.Module)]
-    public static partial class Program
+    public static class Program
     {
         /// <summary>
         /// Code returned to the runtime once the host has stopped

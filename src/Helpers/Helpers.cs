@@ -143,13 +143,13 @@ namespace Helpers
     /// <summary>
     /// Steps of the asynchronous author creation workflow
     /// </summary>
-    internal static partial class AsyncActions
+    internal static class AsyncActions
     {
         /// <summary>
         /// Returns a redirect to the index page
         /// </summary>
         [Serializable]
-        internal sealed partial class RedirectToIndexAsync : FSharpFunc<Unit, FSharpAsync<RedirectToActionResult>>
+        internal sealed class RedirectToIndexAsync : FSharpFunc<Unit, FSharpAsync<RedirectToActionResult>>
         {
             public AuthorController @this;
             public FSharpAsyncBuilder builder;
@@ -175,7 +175,7 @@ namespace Helpers
         /// Adds the author to the context and saves the changes
         /// </summary>
         [Serializable]
-        internal sealed partial class SaveAuthorAsync : FSharpFunc<EFCoreWebDemoContext, FSharpAsync<RedirectToActionResult>>
+        internal sealed class SaveAuthorAsync : FSharpFunc<EFCoreWebDemoContext, FSharpAsync<RedirectToActionResult>>
         {
             public AuthorController @this;
             public Author author;
@@ -206,7 +206,7 @@ namespace Helpers
         /// Opens a data context for the duration of the save
         /// </summary>
         [Serializable]
-        internal sealed partial class CreateAuthorWorkflow : FSharpFunc<Unit, FSharpAsync<RedirectToActionResult>>
+        internal sealed class CreateAuthorWorkflow : FSharpFunc<Unit, FSharpAsync<RedirectToActionResult>>
         {
             public AuthorController @this;
             public Author author;
