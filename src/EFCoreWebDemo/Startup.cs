@@ -11,7 +11,7 @@ using System.Threading;
 namespace EFCoreWebDemo
 {
     /// <summary>
-    /// Basic X.Net Core application startup class
+    /// Basic ASP.NET Core application startup class
     /// </summary>
     [Serializable]
     [CompilationMapping(SourceConstructFlags.ObjectType)]
